@@ -1,10 +1,6 @@
 public delegate void BountyBagEvent(BountyBag bag);
 public delegate void CastleBlockEvent(CastleBlock block);
-public delegate void CastleDestroyedDialogEvent();
 public delegate void CastleEvent();
-public delegate void CombatTextManagerEvent(string number, UnityEngine.Vector2 position, CombatTextManager.TextColorSet colorSet);
-public delegate void GameMasterEvent();
-public delegate void GameSettingsEvent();
 public delegate void ParticleMagnetEvent();
 public delegate void PlayerTapEvent();
 public delegate void ScheduledAction();

@@ -85,6 +85,9 @@ public partial class StatsCalculator : MonoBehaviour {
 		}
 	}
 
+	public struct Weapon2Stats {
+	}
+
 	public struct CannonStats {
 		public float dps;
 		public int price;
