@@ -23,6 +23,13 @@ static class Game {
 		Host.Run(1);
 	}
 
+	// Resumes from a save that holds this one value.
+	public static void StartSaved(string key, int value) {
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt(key, value);
+		Start(false);
+	}
+
 	public static void Wait(float seconds) {
 		Host.Run((int)System.Math.Round(seconds / Time.fixedDeltaTime));
 	}
@@ -34,6 +41,32 @@ static class Game {
 			}
 		}
 		return null;
+	}
+
+	// A text that a player sees: its own fading (a UIText's CanvasGroup) has not hidden it.
+	public static Text Shown(string content) {
+		foreach (Text text in Object.FindObjectsOfType<Text>()) {
+			CanvasGroup group = text.GetComponent<CanvasGroup>();
+			if (text.text == content && (group == null || group.alpha > 0)) {
+				return text;
+			}
+		}
+		return null;
+	}
+
+	public static bool Playing(string clip) {
+		foreach (AudioSource source in Object.FindObjectsOfType<AudioSource>()) {
+			if (source.clip != null && source.clip.name == clip && source.isPlaying) {
+				return true;
+			}
+		}
+		return false;
+	}
+
+	public static void Land() {
+		while (Object.FindObjectOfType<Castle>().IsFalling) {
+			Host.Run(1);
+		}
 	}
 
 	public static List<CastleBlock> Blocks() {

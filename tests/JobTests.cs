@@ -37,3 +37,163 @@ public class JobTests {
 	}
 
 }
+public class PlayTests {
+
+	[Fact]
+	public void TapDamagesTheNearestBlockAndBreaksItIntoABag() {
+		Game.Start(true);
+		Game.Land();
+		CastleBlock block = Game.Blocks().Find(b => b.bounty > 0);
+		Host.Touch(block.position + new Vector2(0.4f, 0));
+		Assert.Equal(14, block.health);
+		Assert.Equal(1, PlayerTap.CastleTapCount);
+		Assert.Equal("89 / 90", Game.Text("Health"));
+		Assert.Equal(1, Game.Find<ParticleSystem>("Player").particleCount);
+		Transform damageText = Game.Find<Transform>("DamageText");
+		float textY = damageText.position.y;
+		Host.Run(5);
+		Assert.True(Game.Shown("1.0") != null && damageText.position.y > textY && damageText.GetComponent<CanvasGroup>().alpha < 1);
+		// a touch over UI is not a castle tap
+		Game.Find<Transform>("TapUpgrade").position = block.position;
+		Host.Click("TapUpgrade");
+		Assert.Equal(14, block.health);
+		Assert.Equal(1, PlayerTap.CastleTapCount);
+		while (!block.isDestroyed) {
+			Host.Touch(block.position);
+		}
+		Assert.Equal(15, PlayerTap.CastleTapCount);
+		Assert.True(Game.Playing("block breaks"));
+		Assert.Equal(5, Game.Blocks().Count);
+		Assert.Equal(block.bounty, Object.FindObjectOfType<BountyBag>().bountyValue);
+	}
+
+	[Fact]
+	public void CollectingALandedBagAddsItsBountyAndCoinsReachTheIcon() {
+		Game.StartSaved("tap_level", 5);
+		Game.Land();
+		CastleBlock block = Game.Blocks().Find(b => b.bounty > 0);
+		Host.Touch(block.position);
+		BountyBag bag = Object.FindObjectOfType<BountyBag>();
+		Host.Touch(bag.transform.position);
+		Assert.Equal(0, GameMaster.currencyAmount);
+		Game.Wait(1);
+		Host.Touch(bag.transform.position);
+		Assert.Equal(block.bounty, GameMaster.currencyAmount);
+		// in the currency colours: the gradient reaches the drawn text's top vertices
+		Assert.Equal(new Color32(255, 250, 150, 255), Game.Shown("+" + block.bounty).vertices[1].color);
+		Game.Wait(2);
+		Assert.Equal("Gold " + block.bounty, Game.Text("Gold"));
+		Assert.Equal("Glow", Game.Find<Animator>("CoinIcon").state);
+	}
+
+	[Fact]
+	public void ClearingAStageShowsTheDialogThenTheNextStageAndEveryThirdIsABoss() {
+		Game.StartSaved("tap_level", 5);
+		UIAnimator dialog = Game.Find<UIAnimator>("CastleDestroyedDialog");
+		AlphaGroup bossBackground = Game.Find<AlphaGroup>("BossBackground");
+		for (int stage = 1; stage <= 3; stage++) {
+			Game.Land();
+			List<CastleBlock> blocks = Game.Blocks();
+			foreach (CastleBlock block in blocks) {
+				Host.Touch(block.position);
+			}
+			Assert.True(dialog.isVisible);
+			Assert.Equal(blocks.Count.ToString(), Game.Text("Taps"));
+			Assert.Equal(Utilities.FormatNumber(GameMaster.levelStats.bounty), Game.Text("Bounty"));
+			Assert.Matches("^0m [0-2]s$", Game.Text("Time"));
+			Host.Touch(Vector2.zero);
+			Assert.True(dialog.isVisible);
+			Game.Wait(1);
+			// the blocks have fallen to the ground, the bags lie there
+			Assert.True(blocks.TrueForAll(b => b.transform.localPosition.y == 0));
+			Assert.Equal(0, GameMaster.currencyAmount);
+			if (stage == 2) {
+				Game.Wait(9.5f);
+			} else {
+				Host.Touch(Vector2.zero);
+			}
+			Assert.False(dialog.isVisible);
+			Assert.Equal("Stage " + (stage + 1), Game.Text("Stage"));
+			Assert.Equal(GameMaster.levelStats.isBoss, stage == 2);
+			// the bags left lying are collected as the next stage starts
+			Assert.Equal(StatsCalculator.GetLevelStatsByLevel(stage).bounty / (blocks.Count / 3 + 1) * (blocks.Count / 3 + 1), GameMaster.currencyAmount);
+			GameMaster.currencyAmount = 0;
+			Game.Wait(1);
+			Assert.Equal(stage == 2 ? 1 : 0, bossBackground.Alpha);
+		}
+	}
+
+	[Fact]
+	public void TapUpgradeSpendsTheGoldAndRaisesTheDamage() {
+		Game.StartSaved("currency", 60);
+		Animator button = Game.Find<Animator>("TapUpgrade");
+		UIAnimator popUp = Game.Find<UIAnimator>("UpgradePopUp");
+		Assert.True(button.GetBool("Glow"));
+		Host.Click("TapUpgrade");
+		Assert.True(popUp.isVisible);
+		Assert.Equal("<b>Upgrade Tap</b>", Game.Text("UpgradeTitle"));
+		Assert.Equal("Damage: 1.0 -> 1.9", Game.Text("UpgradeInfo"));
+		Assert.Equal("50", Game.Text("Price"));
+		Host.Click("Buy");
+		Assert.Equal(10, GameMaster.currencyAmount);
+		Assert.Equal(2, PlayerTap.basicTapWeapon.Level);
+		Assert.Equal("2", Game.Text("TapLevel"));
+		Assert.Equal("140", Game.Text("Price"));
+		Assert.False(button.GetBool("Glow"));
+		// too little gold: the buy button does nothing
+		Assert.False(Game.Find<UnityEngine.UI.Button>("Buy").interactable);
+		Host.Click("Buy");
+		Assert.Equal(2, PlayerTap.basicTapWeapon.Level);
+		// a touch outside the UI hides the pop-up, and the tap deals the new damage
+		Game.Land();
+		CastleBlock block = Game.Blocks()[0];
+		Host.Touch(block.position);
+		Assert.Equal(15 - 1.9f, block.health, 3);
+		Assert.False(popUp.isVisible);
+		Host.Click("TapUpgrade");
+		Game.Wait(7.5f);
+		Assert.True(popUp.isVisible);
+		Game.Wait(0.6f);
+		Assert.False(popUp.isVisible);
+	}
+
+	[Fact]
+	public void BoughtCannonFiresByItselfAndUpgrades() {
+		Game.StartSaved("currency", 1000);
+		Game.Land();
+		AutoTurret cannon = Game.Find<AutoTurret>("Turret1");
+		Host.Click("Cannon1");
+		Assert.Equal("<b>Buy Cannon</b>", Game.Text("UpgradeTitle"));
+		Assert.Equal("150", Game.Text("Price"));
+		Host.Click("Buy");
+		Assert.Equal(850, GameMaster.currencyAmount);
+		Assert.Equal("1", Game.Text("Cannon1Level"));
+		Assert.Equal("<b>Cannon Lv1</b>", Game.Text("UpgradeTitle"));
+		Assert.Equal("100", Game.Text("Price"));
+		Assert.True(cannon.cannonSkin.gameObject.activeSelf && cannon.fireEnabled);
+		Host.Click("Cannon2");
+		Assert.Equal("370", Game.Text("Price"));
+		// the shot flies an arc; its damage lands after projectileDelay
+		Animator projectile = Game.Find<Animator>("Projectile");
+		while (projectile.state != "Shoot") {
+			Host.Run(1);
+		}
+		Castle castle = Object.FindObjectOfType<Castle>();
+		Vector3 from = cannon.cannonSkin.shotOrigin.position;
+		Game.Wait(0.24f);
+		Assert.True(projectile.transform.position.y > from.y + 2);
+		Assert.Equal(90, castle.CurrentHealth);
+		Game.Wait(0.3f);
+		Assert.Equal("Hit", projectile.state);
+		Assert.Equal(80, castle.CurrentHealth);
+		Assert.Equal(new Color32(200, 230, 255, 255), Game.Shown("10").vertices[1].color);
+		// upgrading: its price spent, its graphics by level, its particles while the gold covers the next
+		Host.Click("Cannon1");
+		Host.Click("Buy");
+		Assert.Equal(750, GameMaster.currencyAmount);
+		Assert.Equal("<b>Cannon Lv2</b>", Game.Text("UpgradeTitle"));
+		Assert.True(cannon.cannonSkin.upgradeGraphics[0].activeSelf && !cannon.cannonSkin.upgradeGraphics[1].activeSelf);
+		Assert.True(cannon.upgradeAvailablePS.GetComponentInChildren<ParticleSystem>().enableEmission);
+	}
+
+}
