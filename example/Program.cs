@@ -56,7 +56,7 @@ public static class Program {
 		return float.Parse(word, System.Globalization.CultureInfo.InvariantCulture);
 	}
 
-	// What a player would see: the visible texts, the castle's blocks, the bags lying, the cannons, the open pop-up or dialog, the glows.
+	// What a player would see: the visible texts, the castle's blocks, the bags lying, the cannons, the open pop-up or dialog, the boss background, the glows.
 	static void Show() {
 		foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>()) {
 			if (text.text != "" && Alpha(text.transform) > 0) {
@@ -81,6 +81,10 @@ public static class Program {
 			if (dialog.isVisible) {
 				Console.WriteLine("open: " + dialog.name);
 			}
+		}
+		AlphaGroup bossBackground = GameObject.FindObjectOfType<AlphaGroup>();
+		if (bossBackground.Alpha > 0) {
+			Console.WriteLine("boss background, alpha " + bossBackground.Alpha.ToString("0.00"));
 		}
 		if (GameObject.FindObjectOfType<TapUpgradeButton>().GetComponent<Animator>().GetBool("Glow")) {
 			Console.WriteLine("TapUpgrade glows");
