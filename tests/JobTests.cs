@@ -197,3 +197,192 @@ public class PlayTests {
 	}
 
 }
+public class SessionTests {
+
+	[Fact]
+	public void FocusLossAndQuitSaveAndTheNextStartResumes() {
+		Game.StartSaved("currency", 500);
+		Host.Click("Cannon1");
+		Host.Click("Buy");
+		Host.Focus(false);
+		Assert.Equal("350", PlayerPrefs.GetString("currency"));
+		Assert.Equal("1", PlayerPrefs.GetString("turret_level_0"));
+		Host.Click("TapUpgrade");
+		Host.Click("Buy");
+		Host.Quit();
+		Assert.True(Host.ended);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		Game.Start(false);
+		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()));
+		Assert.Equal(300, GameMaster.currencyAmount);
+		Assert.Equal(2, PlayerTap.basicTapWeapon.Level);
+		Assert.Equal(1, Game.Find<AutoTurret>("Turret1").level);
+		Assert.Equal("1", Game.Text("Cannon1Level"));
+		Assert.Equal("Stage 1", Game.Text("Stage"));
+		Assert.Contains("log: Time past: ", log.ToString());
+		Assert.Contains("Turret DPS: 10", log.ToString());
+	}
+
+	[Fact]
+	public void ClearSaveRestartsAtStageOneWithNoGoldNoCannonsAndNoBags() {
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("stage", 2);
+		PlayerPrefs.SetInt("currency", 1000);
+		PlayerPrefs.SetInt("turret_level_0", 3);
+		Game.Start(false);
+		Game.Land();
+		foreach (CastleBlock block in Game.Blocks()) {
+			while (block.bounty > 0 && !block.isDestroyed) {
+				Host.Touch(block.position);
+			}
+		}
+		Assert.NotNull(Object.FindObjectOfType<BountyBag>());
+		Host.Click("ClearSave");
+		Assert.False(PlayerPrefs.HasKey("currency"));
+		Assert.Equal("Stage 1", Game.Text("Stage"));
+		Assert.Equal(0, GameMaster.currencyAmount);
+		Assert.Null(Object.FindObjectOfType<BountyBag>());
+		Assert.False(Game.Find<AutoTurret>("Turret1").fireEnabled);
+		Assert.Equal(6, Game.Blocks().Count);
+	}
+
+	[Fact]
+	public void BackKeyTogglesTheQuitDialogAndYesQuitsSaving() {
+		Game.StartSaved("currency", 70);
+		UIAnimator dialog = Game.Find<UIAnimator>("QuitGameDialog");
+		Host.Key(KeyCode.Escape);
+		Assert.True(dialog.isVisible);
+		Assert.True(Game.Playing("back button"));
+		Host.Key(KeyCode.Escape);
+		Assert.False(dialog.isVisible);
+		Host.Key(KeyCode.Escape);
+		Host.Click("No");
+		Assert.False(dialog.isVisible);
+		// hidden, its buttons take no clicks
+		Assert.False(Host.Click("Yes"));
+		Host.Key(KeyCode.Escape);
+		PlayerPrefs.DeleteAll();
+		Host.Click("Yes");
+		Assert.True(Host.ended);
+		Assert.Equal("70", PlayerPrefs.GetString("currency"));
+	}
+
+	[Fact]
+	public void TapSkipsTheIntroLogo() {
+		Game.Start(true);
+		Host.Touch(new Vector2(9, 9));
+		Assert.True(Game.Find<Animator>("IntroLogo").GetBool("Skip"));
+	}
+
+	[Fact]
+	public void ButtonSoundsPlayInTheUIGroupAndUnknownGroupsInMaster() {
+		Game.Start(true);
+		Host.Click("ClearSave");
+		List<string> played = new List<string>();
+		foreach (AudioSource source in Game.Find<AudioSourceManager>("Sounds").GetComponentsInChildren<AudioSource>()) {
+			if (source.isPlaying) {
+				played.Add(source.clip.name + " in " + source.outputAudioMixerGroup.name);
+			}
+		}
+		Assert.Contains("button down in UI", played);
+		Assert.Contains("button up in UI", played);
+		Assert.Equal("Master", AudioSourceManager.global.PlaySound(new AudioClip(), "Nowhere").outputAudioMixerGroup.name);
+	}
+
+}
+// The public calls that nothing in the scene makes, on the example's scene.
+public class PublicCallTests {
+
+	[Fact]
+	public void MusicFadesOutAndStops() {
+		Game.Start(true);
+		AudioSource[] music = Game.Find<MusicPlayer>("Music").GetComponentsInChildren<AudioSource>();
+		Assert.True(music[0].isPlaying && music[1].isPlaying);
+		Game.Find<MusicPlayer>("Music").FadePlaying();
+		Game.Wait(0.5f);
+		Assert.Equal(0.5f, music[0].volume, 2);
+		Game.Wait(0.6f);
+		Assert.False(music[0].isPlaying || music[1].isPlaying);
+	}
+
+	[Fact]
+	public void SkinManagerPicksByPathByIndexAndAtRandom() {
+		Game.Start(true);
+		SkinManager skins = Object.FindObjectOfType<SkinManager>();
+		Transform north = skins.transform.GetChild((int)TileSide.N);
+		north.gameObject.AddComponent<SkinManager>();
+		GameObject mossy = new GameObject("Mossy");
+		GameObject plain = new GameObject("Plain");
+		foreach (GameObject sub in new GameObject[] { mossy, plain }) {
+			sub.tag = "Skin";
+			sub.transform.SetParent(north);
+		}
+		skins.PickSkinByName("N", "Plain");
+		Assert.Equal(new string[] { "Skin", "N", "Plain" }, Names(skins));
+		skins.PickSkinByName(new string[] { "N" });
+		Assert.Equal(3, Names(skins).Length);
+		skins.PickSkinByIndex((int)TileSide.SE);
+		Assert.Equal(new string[] { "Skin", "SE" }, Names(skins));
+		skins.PickRandomSkin();
+		Assert.Equal(2, Names(skins).Length);
+	}
+
+	static string[] Names(SkinManager skins) {
+		Transform[] active = skins.GetComponentsInChildren<Transform>();
+		return System.Array.ConvertAll(active, t => t.name);
+	}
+
+	[Fact]
+	public void SecondaryTapWeaponDealsItsDamageOnTheNextTap() {
+		Game.Start(true);
+		Game.Land();
+		SecondaryTapWeapon weapon = new SecondaryTapWeapon();
+		weapon.Level = 1;
+		PlayerTap.SwitchWeapon(weapon);
+		CastleBlock block = Game.Blocks()[0];
+		Host.Touch(block.position);
+		Assert.True(block.isDestroyed);
+		Assert.Equal(Time.time, weapon.lastUsed);
+	}
+
+	[Fact]
+	public void InstancePoolHandsOutItsObjects() {
+		Game.Start(true);
+		InstancePool pool = new InstancePool();
+		pool.Initialize("Bags", 3, "Prefab/BountyBag");
+		Assert.Equal(3, pool.Count);
+		BountyBag second = pool.GetObject<BountyBag>(1);
+		Assert.Null(pool.GetObject<BountyBag>(3));
+		pool.GetAnyUnused<BountyBag>().Activate();
+		Assert.Same(second, pool.GetAnyUnused<BountyBag>());
+		second.Activate();
+		pool.GetObject<BountyBag>(2).Activate();
+		Assert.Null(pool.GetAnyUnused<BountyBag>());
+		pool.DeactivateAll();
+		Assert.NotNull(pool.GetAnyUnused<BountyBag>());
+	}
+
+	[Fact]
+	public void UtilitiesHelpers() {
+		Game.Start(true);
+		Assert.Equal(new Vector2(3, 2), Utilities.UnclampedLerp(new Vector2(1, 0), new Vector2(2, 1), 2));
+		Assert.Equal(new Vector2(-2, -1), Utilities.UnclampedLerp(new Vector2(1, 0), new Vector2(2, 1), -1));
+		Assert.Equal(0.5f, Utilities.UnclampedLerp(1f, 2f, -0.5f));
+		Assert.False(Utilities.CheckNull(null, "Castle"));
+		Assert.True(Utilities.CheckNull(Object.FindObjectOfType<Castle>(), "Castle"));
+		Assert.NotNull(Utilities.LoadGameObject("Prefab/BountyBag"));
+		Assert.Null(Utilities.LoadGameObject("Prefab/Dragon"));
+		bool done = false;
+		Object.FindObjectOfType<Castle>().StartCoroutine(Utilities.ScheduleAction(delegate { done = true; }, 0.5f));
+		Game.Wait(0.46f);
+		Assert.False(done);
+		Game.Wait(0.06f);
+		Assert.True(done);
+		Game.Land();
+		Vector2 below = Game.Blocks()[0].position + Vector2.up * -3;
+		Assert.True(Utilities.Raycast2DDraw(below, Vector2.up, 5, 1 << 8));
+		Assert.False(Utilities.Raycast2DDraw(below, -Vector2.up, 5, 1 << 8));
+	}
+
+}

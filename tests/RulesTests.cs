@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -51,6 +52,66 @@ public class RulesTests {
 		Assert.Equal("1.0B", Utilities.FormatNumber(1000000000));
 		Assert.Equal("123.4T", Utilities.FormatNumber(123456789012345UL));
 		Assert.Equal("1.0aa", Utilities.FormatNumber(1000000000000000UL));
+	}
+
+	[Fact]
+	public void CastleOfMoreBlocksThanColumnsHoldFillsThemWithoutOverlap() {
+		Game.Start(true);
+		GameMaster.levelStats = new StatsCalculator.LevelStats(false, 100, 28, 10);
+		GameMaster.StartGame();
+		Game.Land();
+		List<Vector2> cells = new List<Vector2>();
+		foreach (CastleBlock block in Game.Blocks()) {
+			Assert.DoesNotContain(block.position, cells);
+			Assert.InRange(block.position.x, -2, 2);
+			Assert.InRange(block.position.y, 0, 5);
+			cells.Add(block.position);
+		}
+		Assert.Equal(28, cells.Count);
+	}
+
+	[Fact]
+	public void UnreadableSaveTimeGivesNoOfflineTime() {
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetString("save_time", "yesterday");
+		Game.Start(false);
+		Assert.Equal(System.TimeSpan.Zero, GameSettings.save_time_delta);
+	}
+
+	[Fact]
+	public void TryBuyRefusesWhatTheGoldDoesNotCover() {
+		Game.StartSaved("currency", 100);
+		GameMaster gameMaster = Object.FindObjectOfType<GameMaster>();
+		Assert.False(gameMaster.TryBuy(101));
+		Assert.Equal(100, GameMaster.currencyAmount);
+		Assert.True(gameMaster.TryBuy(100));
+		Assert.Equal(0, GameMaster.currencyAmount);
+	}
+
+	[Fact]
+	public void SoundsTakeFreeSourcesOnly() {
+		Game.Start(true);
+		Game.Wait(0.5f);
+		AudioClip clip = new AudioClip();
+		clip.length = 0.1f;
+		for (int i = 0; i < 8; i++) {
+			Assert.NotNull(AudioSourceManager.global.PlaySound(clip, "UI"));
+		}
+		Assert.Null(AudioSourceManager.global.PlaySound(clip, "UI"));
+		Game.Wait(0.2f);
+		Assert.NotNull(AudioSourceManager.global.PlaySound(clip, "UI"));
+	}
+
+	[Fact]
+	public void CannonHoldsItsFireWhileTheCastleFalls() {
+		Game.StartSaved("turret_level_0", 1);
+		Animator projectile = Game.Find<Animator>("Projectile");
+		Game.Wait(0.8f);
+		Assert.True(Object.FindObjectOfType<Castle>().IsFalling);
+		Assert.Equal("", projectile.state);
+		Game.Land();
+		Game.Wait(1);
+		Assert.Equal("Shoot", projectile.state);
 	}
 
 }

@@ -31,7 +31,7 @@ public class GameMaster : MonoBehaviour {
 
         CastleDestroyedDialog.Dismissed += NextCastle;
 
-        ClearSavedData = OnClearSavedData;
+        ClearSavedData += OnClearSavedData;
 	}
 
 	void Start() {
