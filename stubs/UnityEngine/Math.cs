@@ -153,8 +153,6 @@ namespace UnityEngine {
 		public static implicit operator Color(Color32 c) {
 			return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		}
-
-		public override string ToString() { return string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", r, g, b, a); }
 	}
 
 	public static class Mathf {
@@ -202,15 +200,10 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		static int currentSeed = System.Environment.TickCount;
-		static System.Random generator = new System.Random(currentSeed);
+		static System.Random generator = new System.Random();
 
 		public static int seed {
-			get { return currentSeed; }
-			set {
-				currentSeed = value;
-				generator = new System.Random(value);
-			}
+			set { generator = new System.Random(value); }
 		}
 
 		public static float value {
