@@ -211,10 +211,11 @@ public class SessionTests {
 		Host.Click("Buy");
 		Host.Quit();
 		Assert.True(Host.ended);
+		System.IO.TextWriter output = System.Console.Out;
 		System.IO.StringWriter log = new System.IO.StringWriter();
 		System.Console.SetOut(log);
 		Game.Start(false);
-		System.Console.SetOut(new System.IO.StreamWriter(System.Console.OpenStandardOutput()));
+		System.Console.SetOut(output);
 		Assert.Equal(300, GameMaster.currencyAmount);
 		Assert.Equal(2, PlayerTap.basicTapWeapon.Level);
 		Assert.Equal(1, Game.Find<AutoTurret>("Turret1").level);
@@ -325,7 +326,11 @@ public class PublicCallTests {
 		skins.PickSkinByIndex((int)TileSide.SE);
 		Assert.Equal(new string[] { "Skin", "SE" }, Names(skins));
 		skins.PickRandomSkin();
-		Assert.Equal(2, Names(skins).Length);
+		int shown = 0;
+		for (int i = 0; i < skins.transform.childCount; i++) {
+			shown += skins.transform.GetChild(i).gameObject.activeSelf ? 1 : 0;
+		}
+		Assert.Equal(1, shown);
 	}
 
 	static string[] Names(SkinManager skins) {
