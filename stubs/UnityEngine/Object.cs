@@ -90,7 +90,7 @@ namespace UnityEngine {
 			get { return active; }
 		}
 
-		public bool activeInHierarchy {
+		internal bool activeInHierarchy {
 			get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
@@ -270,7 +270,7 @@ namespace UnityEngine {
 	public class Behaviour : Component {
 		public bool enabled = true;
 
-		public bool isActiveAndEnabled {
+		internal bool isActiveAndEnabled {
 			get { return enabled && gameObject.activeInHierarchy; }
 		}
 	}
