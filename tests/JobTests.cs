@@ -80,7 +80,7 @@ public class PlayTests {
 		Host.Touch(bag.transform.position);
 		Assert.Equal(block.bounty, GameMaster.currencyAmount);
 		// in the currency colours: the gradient reaches the drawn text's top vertices
-		Assert.Equal(new Color32(255, 250, 150, 255), Game.Shown("+" + block.bounty).vertices[1].color);
+		Assert.Equal(new Color32(255, 250, 150, 255), Game.Shown(Utilities.FormatNumber(block.bounty)).vertices[1].color);
 		Game.Wait(2);
 		Assert.Equal("Gold " + block.bounty, Game.Text("Gold"));
 		Assert.Equal("Glow", Game.Find<Animator>("CoinIcon").state);

@@ -54,7 +54,7 @@ public class BountyBag : PoolableObject {
 	public void Collect(){
 		if (isActive && collectable){
 			AudioSourceManager.global.PlaySound(collectSound, "UI");
-			CombatTextManager.ShowText("+" + Utilities.FormatNumber(bountyValue), transform.position, CombatTextManager.TextColorSet.Currency);
+			CombatTextManager.ShowText(Utilities.FormatNumber(bountyValue), transform.position, CombatTextManager.TextColorSet.Currency);
 			collider.enabled = false;
 			animator.SetTrigger("Collect");
 			collectable = false;
