@@ -40,7 +40,7 @@ public class TurretProjectile : MonoBehaviour {
 
     void Update() {
         if(active) {
-            progress = Mathf.MoveTowards(progress, duration, Time.fixedDeltaTime);
+            progress = Mathf.MoveTowards(progress, duration, Time.deltaTime);
 
             var x = progress / duration;
             var progress2 = 1 - Mathf.Pow((x * 2) - 1, 2);
