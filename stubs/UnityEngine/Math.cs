@@ -90,18 +90,6 @@ namespace UnityEngine {
 		public override string ToString() { return string.Format("({0:0.0}, {1:0.0}, {2:0.0})", x, y, z); }
 	}
 
-	public struct Vector4 {
-		public float x;
-		public float y;
-
-		public Vector4(float x, float y) {
-			this.x = x;
-			this.y = y;
-		}
-
-		public static implicit operator Vector2(Vector4 v) { return new Vector2(v.x, v.y); }
-	}
-
 	public struct Color {
 		public float r;
 		public float g;

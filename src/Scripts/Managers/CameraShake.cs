@@ -56,8 +56,8 @@ public class CameraShake : MonoBehaviour {
         lastShakeStart = Time.time;
 
         // Generate new random phase and rate values
-        shakePhase = new Vector4(Random.value, Random.value);
-        shakeRate = new Vector4(Random.Range(-shakeSpeedDeviation, shakeSpeedDeviation), Random.Range(-shakeSpeedDeviation, shakeSpeedDeviation));
+        shakePhase = new Vector2(Random.value, Random.value);
+        shakeRate = new Vector2(Random.Range(-shakeSpeedDeviation, shakeSpeedDeviation), Random.Range(-shakeSpeedDeviation, shakeSpeedDeviation));
     }
 
     public static void TriggerShake()

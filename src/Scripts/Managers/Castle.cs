@@ -52,7 +52,7 @@ public class Castle : MonoBehaviour {
 		blockPool = new CastleBlock[blockPoolSize];
 		GameObject castleBlockPrefab = Resources.Load<GameObject>("Prefab/CastleBlock");
 		for (int i = 0; i < blockPoolSize; i++){
-			GameObject block = Instantiate(castleBlockPrefab) as GameObject;
+			GameObject block = Instantiate(castleBlockPrefab);
 			block.transform.SetParent(transform);
 			blockPool[i] = block.GetComponent<CastleBlock>();
 			blockPool[i].Deactivate();
@@ -92,7 +92,7 @@ public class Castle : MonoBehaviour {
 
 	public static TimeSpan TimeTaken{
 		get{
-			return TimeSpan.FromSeconds((double)secondsTaken);
+			return TimeSpan.FromSeconds(secondsTaken);
 		}
 	}
 

@@ -117,7 +117,7 @@ public class PlayerTap : MonoBehaviour {
 		if (!mouseTapped) {
 			foreach (Touch touch in Input.touches) {
 				if (touch.phase == TouchPhase.Began) {
-					Tap (gameCamera.ScreenToWorldPoint ((Vector3)touch.position), touch.fingerId);
+					Tap (gameCamera.ScreenToWorldPoint (touch.position), touch.fingerId);
 				}
 			}
 		}

@@ -44,7 +44,7 @@ public partial class StatsCalculator : MonoBehaviour {
 		if(level > 1) {
 			LevelStats prevLevel = GetLevelStatsByLevel( level - 1 );
             bool boss = (level % 3) == 0;
-            int bounty = Mathf.FloorToInt((((float)prevLevel.bounty) * 1.618f) / 10) * 10;
+            int bounty = Mathf.FloorToInt((prevLevel.bounty * 1.618f) / 10) * 10;
             int fakeLevel = level; fakeLevel -= (((level - 1) / 3)) * 2;
 			int bricksCount = Mathf.FloorToInt( Mathf.Lerp( levelBase.bricksCount, 28, 1.0f - 1.0f / ( fakeLevel / 9f + 1.0f ) ) );
 			int bricksHealth = boss ? Mathf.FloorToInt(prevLevel.bricksHealth * 2.0f) : prevLevel.isBoss ? Mathf.FloorToInt(prevLevel.bricksHealth * 1.6f) : Mathf.FloorToInt(prevLevel.bricksHealth * 1.44f);

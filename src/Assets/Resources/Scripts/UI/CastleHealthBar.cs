@@ -19,7 +19,7 @@ public class CastleHealthBar : MonoBehaviour {
 		float total = Mathf.Ceil( castle.TotalHealth );
 		float barFill = health / total;
 
-		healthText.text = Utilities.FormatNumber(health, false).ToString() + " / " + Utilities.FormatNumber(castle.TotalHealth, false).ToString();
+		healthText.text = Utilities.FormatNumber(health, false) + " / " + Utilities.FormatNumber(castle.TotalHealth, false);
 		healthFill.fillAmount = barFill;
 	}
 
