@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class StatsCalculator : MonoBehaviour {
+public class StatsCalculator : MonoBehaviour {
 
 	public static Weapon1Stats weapon1Base = new Weapon1Stats(1, 50);
 	public static Weapon2Stats weapon2Base = new Weapon2Stats();
