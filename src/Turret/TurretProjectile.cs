@@ -43,9 +43,9 @@ public class TurretProjectile : MonoBehaviour {
             progress = Mathf.MoveTowards(progress, duration, Time.deltaTime);
 
             var x = progress / duration;
-            var progress2 = 1 - Mathf.Pow((x * 2) - 1, 2);
+            var arcHeight = 1 - Mathf.Pow((x * 2) - 1, 2);
 
-            var position = (arc * progress2) + Vector3.Lerp(start, finish, x);
+            var position = (arc * arcHeight) + Vector3.Lerp(start, finish, x);
 
             transform.position = position;
 
