@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The game's jobs, each through the example's scene as a player would drive it.
-public class JobTests {
+// What the game does, each through the example's scene as a player would drive it.
+public class StartTests {
 
 	[Fact]
 	public void StartBuildsStageOneCastleThatFallsLandsAndShakesTheCamera() {
